@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class GameDataCenter
+{
+
+    private static GameDataCenter mInstance;
+    public static GameDataCenter Instance { get { if (mInstance == null) { mInstance = new GameDataCenter(); } return mInstance; } }
+
+
+    public int GetWeaopnLevel(int weaponID)
+    {
+        return 1;
+    }
+    public int GetRemainBullet(int weaponID)
+    {
+        return -1;
+    }
+}
