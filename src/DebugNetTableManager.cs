@@ -11,7 +11,9 @@ public class DebugNetTableManager : MonoBehaviour
     void Awake() { DontDestroyOnLoad(gameObject); }
     void Start()
     {
-
+        StartCoroutine(StartDownload("Enemy.txt", TableManager.CheckEnemyDic));
+        StartCoroutine(StartDownload("EnemyBullet.txt", TableManager.CheckEnemyBulletDic));
+        StartCoroutine(StartDownload("AttackMask.txt", TableManager.CheckMaskDic));
     }
 
     // Update is called once per frame

@@ -9,10 +9,10 @@ public class GameDataCenter
 
     public int GetWeaopnLevel(int weaponID)
     {
-        return 1;
+        return Saver.Instance.GetWeaponSave(weaponID).Level;
     }
     public int GetRemainBullet(int weaponID)
     {
-        return -1;
+        return Saver.Instance.GetWeaponSave(weaponID).BulletAmount;
     }
 }

@@ -1,0 +1,5 @@
+public class GlobalVar
+{
+    // The stage being played.
+    public static int CurStageNum;
+}
