@@ -62,14 +62,15 @@ public class TableTests : GameTest
         TextWriter console = Console.Out;
         Console.SetOut(output);
         Application.LoadLevel("Game Start");
-        for (int i = 0; i < 100 && (TableManager.mEnemyDic == null || TableManager.mEnemyBulletDic == null); i++) { Frames(1); }
+        for (int i = 0; i < 100 && (TableManager.mEnemyDic == null || TableManager.mEnemyBulletDic == null
+            || !output.ToString().Contains("DownloadError:AttackMask.txt")); i++) { Frames(1); }
         Console.SetOut(console);
 
-        Assert.Contains("DownloadError:AttackMask.txt", output.ToString());
 
         Assert.NotNull(TableManager.GetEnemyData(901));
         Assert.Null(TableManager.GetEnemyData(1));
         Assert.NotNull(TableManager.GetEnemyBulletData(902));
         Assert.Equal(4, TableManager.GetMask("PlayerBullet"));
+        Assert.Contains("DownloadError:AttackMask.txt", output.ToString());
     }
 }
