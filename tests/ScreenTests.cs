@@ -37,6 +37,7 @@ public class ScreenTests : GameTest
         Application.LoadLevel("Map Scene");
         Frames(8);
         Assert.Null(Panel<PanelTutorialsManager>("mTutorialsManager"));
+        GlobalModule.Instance.ShowTalk("Talk_Unlock_2");
         Assert.Null(Panel<PanelTalkManager>("mTalkManager"));
 
         GlobalModule.Instance.ForceShowTalk("Talk_Unlock_2");
