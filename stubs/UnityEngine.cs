@@ -210,7 +210,6 @@ namespace UnityEngine
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
             if (!File.Exists(file)) { return null; }
             TextAsset asset = new TextAsset();
-            asset.name = path;
             asset.text = File.ReadAllText(file);
             return asset;
         }
