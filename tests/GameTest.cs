@@ -13,7 +13,7 @@ using Xunit;
 // Each test starts a new run of the game with a new save, the host's prefabs and scenes, and the server in-process.
 public abstract class GameTest
 {
-    protected static readonly string mTables = Directory.CreateTempSubdirectory().FullName;
+    protected static readonly string mTables = Directory.CreateDirectory(Path.Combine(System.AppContext.BaseDirectory, "ServedTables")).FullName;
     protected static readonly GameServer mServer = StartServer();
 
     static GameServer StartServer()
