@@ -109,7 +109,7 @@ public class GlobalModule : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.C))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.C))
         {
             PlayerPrefs.DeleteAll();
             PlayerPrefs.Save();

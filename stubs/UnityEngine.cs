@@ -145,6 +145,8 @@ namespace UnityEngine
 
     public static class Debug
     {
+        // True in the editor and in a development build, as here; false stands for a release build.
+        public static bool isDebugBuild = true;
         public static void Log(object message) { Console.WriteLine(message); }
     }
 
@@ -245,6 +247,7 @@ namespace UnityEngine
             mPendingLevel = null;
             Application.loadedLevelName = null;
             Time.timeScale = 1;
+            Debug.isDebugBuild = true;
         }
 
         public static void Step(float seconds, IEnumerable<KeyCode> down, IEnumerable<KeyCode> up)

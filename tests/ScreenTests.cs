@@ -130,6 +130,10 @@ public class ScreenTests : GameTest
         Saver.Instance.AddNewTutorial("TitleStory");
         GlobalModule module = GlobalModule.Instance;
         Frames(20);
+        Debug.isDebugBuild = false;
+        Frames(1, "C");
+        Assert.False(StartStoryManager.CanLoadStory());
+        Debug.isDebugBuild = true;
         Frames(1, "C");
         Assert.True(StartStoryManager.CanLoadStory());
         Assert.InRange((float)typeof(GlobalModule).GetField("f_Fps", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(module), 10, 40);

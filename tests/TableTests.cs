@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -16,9 +17,14 @@ public class TableTests : GameTest
         Assert.Equal(2, TableManager.GetEnemyBulletData(2).mID);
         Assert.Equal(4, TableManager.GetMask("PlayerBullet"));
         Assert.Equal(3, TableManager.GetMask("EnemyBullet"));
+        // Positions read the same where the decimal separator is a comma.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        TableManager.mWeaponAniDic = null;
         CWeaponAnimation animation = TableManager.GetWeaponAnimation(101);
+        CultureInfo.CurrentCulture = culture;
         Assert.Equal(new[] { 30f, 28, 28 }, Array.ConvertAll(animation.mEffectStartP, p => p.x));
-        Assert.Equal(new[] { 5f, 8, 2 }, Array.ConvertAll(animation.mEffectStartP, p => p.y));
+        Assert.Equal(new[] { 5.5f, 8, 2 }, Array.ConvertAll(animation.mEffectStartP, p => p.y));
         Assert.Equal(new[] { 0f, 15, -15 }, animation.mEffectStartAngle);
         Assert.Equal(2, TableManager.GetEnemyAnimation(2).mID);
     }
