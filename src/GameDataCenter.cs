@@ -7,7 +7,7 @@ public class GameDataCenter
     public static GameDataCenter Instance { get { if (mInstance == null) { mInstance = new GameDataCenter(); } return mInstance; } }
 
 
-    public int GetWeaopnLevel(int weaponID)
+    public int GetWeaponLevel(int weaponID)
     {
         return Saver.Instance.GetWeaponSave(weaponID).Level;
     }

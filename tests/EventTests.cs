@@ -78,9 +78,9 @@ public class EventTests : GameTest
     [Fact]
     public void GameDataCenterReadsTheWeaponSave()
     {
-        Assert.Equal(1, GameDataCenter.Instance.GetWeaopnLevel(101));
+        Assert.Equal(1, GameDataCenter.Instance.GetWeaponLevel(101));
         PlayerPrefs.SetString("Weapon_101", "{\"Level\":3,\"BulletAmount\":40}");
-        Assert.Equal(3, GameDataCenter.Instance.GetWeaopnLevel(101));
+        Assert.Equal(3, GameDataCenter.Instance.GetWeaponLevel(101));
         Assert.Equal(40, GameDataCenter.Instance.GetRemainBullet(101));
     }
 }
