@@ -162,27 +162,27 @@ public class GameEventManager
 
     static EPropType GetPayPropType(EPayType payType)
     {
-        if((int)payType >= (int)EPayType.Gold_500 &&(int)payType <= (int)EPayType.Gold_30000)
+        if(payType >= EPayType.Gold_500 &&payType <= EPayType.Gold_30000)
         {
             return EPropType.Gold;
         }
-        else if ((int)payType >= (int)EPayType.Jewel_100 && (int)payType <= (int)EPayType.Jewel_3000)
+        else if (payType >= EPayType.Jewel_100 && payType <= EPayType.Jewel_3000)
         {
             return EPropType.Jewel;
         }
-        else if ((int)payType >= (int)EPayType.Oil_500 && (int)payType <= (int)EPayType.Oil_3000)
+        else if (payType >= EPayType.Oil_500 && payType <= EPayType.Oil_3000)
         {
             return EPropType.Oil;
         }
-        else if ((int)payType >= (int)EPayType.WeaponSlot && (int)payType <= (int)EPayType.WeaponSlot_2)
+        else if (payType >= EPayType.WeaponSlot && payType <= EPayType.WeaponSlot_2)
         {
             return EPropType.WeaponSlot;
         }
-        else if ((int)payType >= (int)EPayType.ItemSlot && (int)payType <= (int)EPayType.ItemSlot_2)
+        else if (payType >= EPayType.ItemSlot && payType <= EPayType.ItemSlot_2)
         {
             return EPropType.ItemSlot;
         }
-        else if ((int)payType >= (int)EPayType.Package_Gold_Bag && (int)payType <= (int)EPayType.Package_Holy)
+        else if (payType >= EPayType.Package_Gold_Bag && payType <= EPayType.Package_Holy)
         {
             return EPropType.Package;
         }
