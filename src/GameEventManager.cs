@@ -236,12 +236,12 @@ public class GameEventManager
         string name = GetItemTypeName(id);
         UMengEvent(EGameEvent.Game_Equip, name);
 
-        string ss = "FEquip_" + name;
-        if (CheckSave(ss, 0))
+        string saveKey = "FEquip_" + name;
+        if (CheckSave(saveKey, 0))
         {
             UMengEvent(EGameEvent.Game_FEquip, name);
 
-            Save(ss, 1);
+            Save(saveKey, 1);
         }
     }
 
